@@ -59,7 +59,7 @@ namespace EngineInterfaceConfigNet
         public const int DBT_DEVTYP_PORT = 0x00000003;
 
         private int ActiHandle;
-        private ARLErrorCodes_t Error = ARLErrorCodes_t.ARL_SUCCESS;
+        private ARLErrorCodes_t Error = ARLErrorCodes_t.ES_NoError;
         private int Counter = 0;
         private LanneRio.API.Decode.Callback ResponseReceivedDelegate;
         private DecodeData_t ExpectedSetResponse;
@@ -110,7 +110,7 @@ namespace EngineInterfaceConfigNet
 
             // Initialise the library
             Error = AComms.Create(ref ActiHandle);
-            if (Error != ARLErrorCodes_t.ARL_SUCCESS)
+            if (Error != ARLErrorCodes_t.ES_NoError)
             {
             }
 
@@ -131,7 +131,7 @@ namespace EngineInterfaceConfigNet
         {
             AComms.sPortEnum Ports = new AComms.sPortEnum();
             Error = AComms.EnumerateSerialPorts(ref Ports);
-            if (Error != ARLErrorCodes_t.ARL_SUCCESS)
+            if (Error != ARLErrorCodes_t.ES_NoError)
             {
             }
 
@@ -152,13 +152,25 @@ namespace EngineInterfaceConfigNet
             UpdatePortList();
             if (PortName.Items.Count > 0) PortName.SelectedIndex = 0;
         }
+        // This function will connect to the port
+        private void Connect(uint Port, int BaudRate)
+        {
+            Error = AComms.Open(ActiHandle, Port, BaudRate);
+            if (Error != ARLErrorCodes_t.ES_NoError)
+            {
+            }
+            RxCallback = new Callback(N2kRxCallbackHandler);
+            NMEA2K.SetRxCallback(ActiHandle, RxCallback, new IntPtr(0));
+            ResponseReceivedDelegate = new Decode.Callback(ResponseReceived);
+            Decode.SetCallback(ActiHandle, ResponseReceivedDelegate, new IntPtr(0));
+        }
         // This function will disconnect to the port
         private void Disconnect()
         {
             if (ActiHandle != 0)
             {
                 Error = AComms.Close(ActiHandle);
-                if (Error != ARLErrorCodes_t.ARL_SUCCESS)
+                if (Error != ARLErrorCodes_t.ES_NoError)
                 {
                 }
                 NMEA2K.SetRxCallback(ActiHandle, null, new IntPtr(0));
@@ -320,7 +332,7 @@ namespace EngineInterfaceConfigNet
             Counter++;
 
             Error = NMEA2K.Read(ActiHandle, ref N2KMsg);
-            if (Error != ARLErrorCodes_t.ARL_SUCCESS)
+            if (Error != ARLErrorCodes_t.ES_NoError)
             {
             }
             else
@@ -424,7 +436,7 @@ namespace EngineInterfaceConfigNet
 
 
             ARLErrorCodes_t errorCode = LanneRio.API.NMEA2K.Write(ActiHandle, ref RequestMessage);
-            if (Error != ARLErrorCodes_t.ARL_SUCCESS)
+            if (Error != ARLErrorCodes_t.ES_NoError)
             {
             }
         }
@@ -452,7 +464,7 @@ namespace EngineInterfaceConfigNet
 
 
             ARLErrorCodes_t errorCode = LanneRio.API.NMEA2K.Write(ActiHandle, ref RequestMessage);
-            if (Error != ARLErrorCodes_t.ARL_SUCCESS)
+            if (Error != ARLErrorCodes_t.ES_NoError)
             {
             }
         }
@@ -481,17 +493,22 @@ namespace EngineInterfaceConfigNet
 
 
             ARLErrorCodes_t errorCode = LanneRio.API.NMEA2K.Write(ActiHandle, ref RequestMessage);
-            if (Error != ARLErrorCodes_t.ARL_SUCCESS)
+            if (Error != ARLErrorCodes_t.ES_NoError)
             {
             }
         }
 
         private void UpdateResponseList(string output)
         {
+            mySource.TraceInformation(output);
         }
 
         private void ThreadSafe_UpdateResponseList(string output)
         {
+            if (InvokeRequired)
+                BeginInvoke(updateResponseListDelegate, output);
+            else
+                UpdateResponseList(output);
         }
 
         private async void buttonSelectDevice_Click(object sender, EventArgs e)
@@ -868,6 +885,7 @@ namespace EngineInterfaceConfigNet
                     for (int i = 0; i <= level; i++)
                         indent.Append("   ");
                     indent.Append(field.Name);
+                    ThreadSafe_UpdateResponseList(indent.ToString());
                     DumpStructure(field.GetValue(structure), field.FieldType, ++level);
                     level--;
                 }
@@ -890,6 +908,7 @@ namespace EngineInterfaceConfigNet
                     Array ary = ((Array)field.GetValue(structure));
                     for (int i = 0; i < ary.Length; ++i)
                         indent.Append(ary.GetValue(i).ToString() + ", ");
+                    ThreadSafe_UpdateResponseList(indent.ToString());
                 }
                 else
                 {
@@ -899,7 +918,7 @@ namespace EngineInterfaceConfigNet
                     indent.Append(field.Name);
                     indent.Append(" = ");
                     indent.Append(field.GetValue(structure));
-
+                    ThreadSafe_UpdateResponseList(indent.ToString());
                 }
             }
         }
@@ -913,11 +932,11 @@ namespace EngineInterfaceConfigNet
 
         public void ResponseReceived(IntPtr UserData, DecodeData_t DecodedData, DecodeReason_t DecodeReason)
         {
-            if (DecodeReason == DecodeReason_t.DECODE_SUCCESS)
+            if (DecodeReason == DecodeReason_t.drDecodeDataArrived)
             {
                 switch (DecodedData)
                 {
-                    case DecodeData_t.TAG_STARTUP_STATUS:
+                    case DecodeData_t.ddStartupStatus:
                         {
                             sDecodeStartupStatus data = new sDecodeStartupStatus();
                             Decode.GetStartupStatus(ActiHandle, ref data);
@@ -925,7 +944,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_TOTAL_TIME:
+                    case DecodeData_t.ddTotalTime:
                         {
                             sDecodeTotalTime data = new sDecodeTotalTime();
                             Decode.GetTotalTime(ActiHandle, ref data);
@@ -933,7 +952,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_CAN_CONFIG:
+                    case DecodeData_t.ddCANConfig:
                         {
                             sDecodeCanConfig data = new sDecodeCanConfig();
                             Decode.GetCanConfig(ActiHandle, ref data);
@@ -941,7 +960,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_HARDWARE_INFO:
+                    case DecodeData_t.ddHardwareInfo:
                         {
                             sDecodeHardwareInfo data = new sDecodeHardwareInfo();
                             Decode.GetHardwareInfo(ActiHandle, ref data);
@@ -949,7 +968,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_PORT_BAUD_CODES:
+                    case DecodeData_t.ddPortBaudCfg:
                         {
                             sDecodePortBaudCodes data = new sDecodePortBaudCodes();
                             Decode.GetPortBaudCodes(ActiHandle, ref data);
@@ -958,7 +977,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_PORT_P_CODES:
+                    case DecodeData_t.ddPortPCodeCfg:
                         {
                             sDecodeArray_u8 data = new sDecodeArray_u8();
                             Decode.GetPortPCodes(ActiHandle, ref data);
@@ -967,7 +986,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_PRODUCT_INFO_N2K:
+                    case DecodeData_t.ddProductInfoN2K:
                         {
                             sDecodeProductInfoN2K data = new sDecodeProductInfoN2K();
                             Decode.GetProductInfoN2K(ActiHandle, ref data);
@@ -975,7 +994,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_CAN_INFO_FIELD_1:
+                    case DecodeData_t.ddCANInfoField1:
                         {
                             sDecodeCanInfoField data = new sDecodeCanInfoField();
                             Decode.GetCanInfoField1(ActiHandle, ref data);
@@ -983,7 +1002,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_CAN_INFO_FIELD_2:
+                    case DecodeData_t.ddCANInfoField2:
                         {
                             sDecodeCanInfoField data = new sDecodeCanInfoField();
                             Decode.GetCanInfoField2(ActiHandle, ref data);
@@ -991,7 +1010,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_CAN_INFO_FIELD_3:
+                    case DecodeData_t.ddCANInfoField3:
                         {
                             sDecodeCanInfoField data = new sDecodeCanInfoField();
                             Decode.GetCanInfoField3(ActiHandle, ref data);
@@ -999,7 +1018,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_RX_PGN:
+                    case DecodeData_t.ddEnableRxPGN:
                         {
                             sDecodeRxPGN data = new sDecodeRxPGN();
                             Decode.GetRxPGN(ActiHandle, ref data);
@@ -1007,7 +1026,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_TX_PGN:
+                    case DecodeData_t.ddEnableTxPGN:
                         {
                             sDecodeTxPGN data = new sDecodeTxPGN();
                             Decode.GetTxPGN(ActiHandle, ref data);
@@ -1015,7 +1034,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_RX_PGN_LIST:
+                    case DecodeData_t.ddRxPGNEnableList:
                         {
                             sDecodeRxPGNList data = new sDecodeRxPGNList();
                             Decode.GetRxPGNList(ActiHandle, ref data);
@@ -1023,7 +1042,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_TX_PGN_LIST:
+                    case DecodeData_t.ddTxPGNEnableList:
                         {
                             sDecodeTxPGNList data = new sDecodeTxPGNList();
                             Decode.GetTxPGNList(ActiHandle, ref data);
@@ -1031,7 +1050,7 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_PORT_BAUD_CODE:
+                    case DecodeData_t.ddHardwareBaud:
                         {
                             sDecodePortBaudCodes data = new sDecodePortBaudCodes();
                             Decode.GetHardwareBaudCodes(ActiHandle, ref data);
@@ -1039,17 +1058,11 @@ namespace EngineInterfaceConfigNet
                         }
                         break;
 
-                    case DecodeData_t.TAG_OPERATING_MODE:
+                    case DecodeData_t.ddOperatingMode:
                         {
                             sDecodeOperatingMode data = new sDecodeOperatingMode();
                             Decode.GetOperatingMode(ActiHandle, ref data);
                             DumpStructure(data);
-
-                        }
-                        break;
-
-                    case DecodeData_t.TAG_ADD_CLAIM:
-                        {
 
                         }
                         break;
