@@ -500,7 +500,7 @@ namespace EngineInterfaceConfigNet
 
         private void UpdateResponseList(string output)
         {
-            mySource.TraceInformation(output);
+            mySource.TraceEvent(TraceEventType.Information, 0, output);
         }
 
         private void ThreadSafe_UpdateResponseList(string output)

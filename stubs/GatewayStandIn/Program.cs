@@ -1,7 +1,7 @@
 /*
  * Stand-in for the serial NMEA 2000 gateway and the bus behind it, with one trim-tab node.
  * It speaks the gateway's framing on stdin/stdout (reach it as a serial port through socat's
- * pty): startup status on start, address claims on an ISO request, EEPROM reads by group
+ * pty): startup status once the host first talks to it (when a gateway on USB comes up), address claims on an ISO request, EEPROM reads by group
  * function, trim-tab positions a few times a second, and a pause of that data on calibrate or
  * reset, reset also restoring the default EEPROM.
  */
@@ -17,11 +17,11 @@ static class GatewayStandIn
 	static readonly byte[] DefaultEeprom = { 0, 7, 0, 50, 50 };
 	static byte[] Eeprom = (byte[])DefaultEeprom.Clone();
 	static DateTime PausedUntil = DateTime.MinValue;
+	static bool Started;
 	static readonly Stream Output = Console.OpenStandardOutput();
 
 	static void Main()
 	{
-		Send(0xA0, new byte[] { 0xF0, 0x34, 0x12, 0x78, 0x56, 0x34, 0x12, 0, 0, 0, 0, 210, 0, 0, 0, 0, 0 });
 		new Thread(Trim) { IsBackground = true }.Start();
 		Stream input = Console.OpenStandardInput();
 		List<byte> frame = new List<byte>();
@@ -46,6 +46,8 @@ static class GatewayStandIn
 		int sum = 0;
 		foreach (byte b in frame) sum += b;
 		if (frame.Length < 9 || sum % 256 != 0 || frame[0] != 0x94) return;
+		if (!Started) Send(0xA0, new byte[] { 0xF0, 0x34, 0x12, 0x78, 0x56, 0x34, 0x12, 0, 0, 0, 0, 210, 0, 0, 0, 0, 0 });
+		Started = true;
 		uint pgn = (uint)(frame[3] | frame[4] << 8 | frame[5] << 16);
 		byte dest = frame[6];
 		byte[] data = new byte[frame[7]];
