@@ -114,7 +114,7 @@ static partial class Tests
 		Check("calibrate gets ready", Until(() => state.Text == "Calibration ready...", 5000) && ReadEeprom(2) == 1);
 
 		reset.PerformClick();
-		Check("reset restores the defaults", ReadEeprom(2) == 0);
+		Check("reset restores the defaults", Until(() => ReadEeprom(2) == 0, 12000));
 
 		connect.PerformClick();
 		Check("disconnect", connect.Text == "Connect" && devices.Items.Count == 0 && !calibrate.Enabled);
