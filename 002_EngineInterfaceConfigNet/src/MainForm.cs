@@ -112,6 +112,8 @@ namespace EngineInterfaceConfigNet
             Error = AComms.Create(ref ActiHandle);
             if (Error != ARLErrorCodes_t.ES_NoError)
             {
+                MessageBox.Show("The library could not be initialised");
+                ConnectButton.Enabled = false;
             }
 
             const int DEVICE_NOTIFY_WINDOW_HANDLE = 0;
@@ -395,6 +397,8 @@ namespace EngineInterfaceConfigNet
                                     {
                                         Disconnect();
                                         Connected = false;
+                                        PortName.Enabled = true;
+                                        buttonSelectDevice.Enabled = false;
                                         UpdatePortList();
                                         if (PortName.Items.Count > 0) PortName.SelectedIndex = 0;
                                         ConnectButton.Text = "Connect";
@@ -436,11 +440,12 @@ namespace EngineInterfaceConfigNet
 
 
             ARLErrorCodes_t errorCode = LanneRio.API.NMEA2K.Write(ActiHandle, ref RequestMessage);
-            if (Error != ARLErrorCodes_t.ES_NoError)
+            if (errorCode != ARLErrorCodes_t.ES_NoError)
             {
+                MessageBox.Show("Sending to the bus failed");
             }
         }
-        private void SendGroupFunctionReadEeprom(byte EEpAddress)
+        private bool SendGroupFunctionReadEeprom(byte EEpAddress)
         {
             N2KMsg_s RequestMessage = new N2KMsg_s();
 
@@ -464,12 +469,14 @@ namespace EngineInterfaceConfigNet
 
 
             ARLErrorCodes_t errorCode = LanneRio.API.NMEA2K.Write(ActiHandle, ref RequestMessage);
-            if (Error != ARLErrorCodes_t.ES_NoError)
+            if (errorCode != ARLErrorCodes_t.ES_NoError)
             {
+                MessageBox.Show("Sending to the bus failed");
             }
+            return errorCode == ARLErrorCodes_t.ES_NoError;
         }
 
-        private void SendTimTabCalibration(byte DeviceAddress , byte DeviceFunction)
+        private bool SendTimTabCalibration(byte DeviceAddress , byte DeviceFunction)
         {
             N2KMsg_s RequestMessage = new N2KMsg_s();
 
@@ -493,9 +500,11 @@ namespace EngineInterfaceConfigNet
 
 
             ARLErrorCodes_t errorCode = LanneRio.API.NMEA2K.Write(ActiHandle, ref RequestMessage);
-            if (Error != ARLErrorCodes_t.ES_NoError)
+            if (errorCode != ARLErrorCodes_t.ES_NoError)
             {
+                MessageBox.Show("Sending to the bus failed");
             }
+            return errorCode == ARLErrorCodes_t.ES_NoError;
         }
 
         private void UpdateResponseList(string output)
@@ -537,7 +546,10 @@ namespace EngineInterfaceConfigNet
         }
         private async Task<byte> ReadByteTask(byte Address)
         {
-            SendGroupFunctionReadEeprom(Convert.ToByte(Address));
+            if (!SendGroupFunctionReadEeprom(Convert.ToByte(Address)))
+            {
+                return 255;
+            }
 
             // 2 sek. warten bis Antwort verfügbar ist
             for (int i = 0; i < 200; i++)
@@ -560,7 +572,12 @@ namespace EngineInterfaceConfigNet
         {
             buttonCalibrate.Enabled = false;
             textBoxCalibrate.Text = "Calibration aktive...";
-            SendTimTabCalibration(Globals.SelectedDeviceAddress, 0);
+            if (!SendTimTabCalibration(Globals.SelectedDeviceAddress, 0))
+            {
+                textBoxCalibrate.Text = "";
+                buttonCalibrate.Enabled = true;
+                return;
+            }
 
             buttonCalibrate.Enabled = false;
             timerCalibrationTimeout.Enabled = true;
@@ -1204,7 +1221,7 @@ namespace EngineInterfaceConfigNet
             // Device Class to device name
             if (ClassName == 10)
             {
-                DeviceClassName = "Electrical Distribution";
+                DeviceClassName = "System Tools";
                 switch (FunctionName) { case 130: DeviceFunctionName = "Diagnostic"; break; }
                 switch (FunctionName) { case 140: DeviceFunctionName = "Bus Traffic Logger"; break; }
             }
