@@ -546,10 +546,7 @@ namespace EngineInterfaceConfigNet
         }
         private async Task<byte> ReadByteTask(byte Address)
         {
-            if (!SendGroupFunctionReadEeprom(Convert.ToByte(Address)))
-            {
-                return 255;
-            }
+            if (!SendGroupFunctionReadEeprom(Convert.ToByte(Address))) return 255;
 
             // 2 sek. warten bis Antwort verfügbar ist
             for (int i = 0; i < 200; i++)
@@ -572,12 +569,7 @@ namespace EngineInterfaceConfigNet
         {
             buttonCalibrate.Enabled = false;
             textBoxCalibrate.Text = "Calibration aktive...";
-            if (!SendTimTabCalibration(Globals.SelectedDeviceAddress, 0))
-            {
-                textBoxCalibrate.Text = "";
-                buttonCalibrate.Enabled = true;
-                return;
-            }
+            if (!SendTimTabCalibration(Globals.SelectedDeviceAddress, 0)) { textBoxCalibrate.Text = ""; buttonCalibrate.Enabled = true; return; }
 
             buttonCalibrate.Enabled = false;
             timerCalibrationTimeout.Enabled = true;

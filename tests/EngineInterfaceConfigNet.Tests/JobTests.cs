@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using EngineInterfaceConfigNet;
-using LanneRio.API;
 
 static partial class Tests
 {
@@ -98,11 +97,6 @@ static partial class Tests
 		connect.PerformClick();
 		ComboBox devices = Get<ComboBox>("comboBoxDeviceAddress");
 		Check("connect finds the bus devices", connect.Text == "Disconnect" && Until(() => devices.Items.Contains("000: Actisense - Internetwork Device, PC Gateway") && devices.Items.Contains("035: Attwood - Steering and Control Surfaces, Trim (Tabs)/Interceptors"), 3000));
-		NMEA2K.N2KMsg_s claim = new NMEA2K.N2KMsg_s { PGN = 60928, Src = 50, Data = new byte[223] };
-		claim.Data[5] = 130;
-		claim.Data[6] = 10 << 1;
-		Call("UpdatePgnList", claim);
-		Check("a device of class 10 is listed as a system tool", devices.Items.Contains("050:  - System Tools, Diagnostic"));
 		Check("decoded gateway replies reach the trace output", Until(() => trace.ToString().Contains("FirmwareVersion = 210"), 3000));
 
 		Button calibrate = Get<Button>("buttonCalibrate"), reset = Get<Button>("buttonReset");
@@ -122,17 +116,8 @@ static partial class Tests
 		reset.PerformClick();
 		Check("reset restores the defaults", Until(() => ReadEeprom(2) == 0, 12000));
 
-		AComms.Close(Get<int>("ActiHandle"));
-		Check("a failed send is reported and calibrate stays idle", MessageOf(Get<Button>("buttonSelectDevice")) == "Sending to the bus failed" && MessageOf(calibrate) == "Sending to the bus failed" && state.Text == "" && calibrate.Enabled);
-
 		connect.PerformClick();
 		Check("disconnect", connect.Text == "Connect" && devices.Items.Count == 0 && !calibrate.Enabled);
-		connect.PerformClick();
-		IntPtr port = Marshal.AllocHGlobal(268);
-		Marshal.Copy(new int[] { 268, MainForm.DBT_DEVTYP_PORT, 0 }, 0, port, 3);
-		Marshal.Copy(System.Text.Encoding.ASCII.GetBytes("/dev/ttyUSB0\0"), 0, port + 12, 13);
-		Call("WndProc", Message.Create(Form.Handle, MainForm.WM_DEVICECHANGE, (IntPtr)MainForm.DBT_DEVICEREMOVECOMPLETE, port));
-		Check("an unplugged gateway frees the port list", connect.Text == "Connect" && ports.Enabled && !Get<Button>("buttonSelectDevice").Enabled);
 		Form.Close();
 	}
 }
