@@ -95,7 +95,7 @@ namespace EngineInterfaceConfigNet
         private System.Windows.Forms.Timer timerTrimdataCheck;
         private System.Windows.Forms.Timer timerCalibrationTimeout;
         private System.Windows.Forms.Button buttonReset;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelCopyright;
 
         private static TraceSource mySource = new TraceSource("TraceSourceApp");
 
@@ -476,7 +476,7 @@ namespace EngineInterfaceConfigNet
             return errorCode == ARLErrorCodes_t.ES_NoError;
         }
 
-        private bool SendTimTabCalibration(byte DeviceAddress , byte DeviceFunction)
+        private bool SendTrimTabCalibration(byte DeviceAddress , byte DeviceFunction)
         {
             N2KMsg_s RequestMessage = new N2KMsg_s();
 
@@ -569,14 +569,14 @@ namespace EngineInterfaceConfigNet
         {
             buttonCalibrate.Enabled = false;
             textBoxCalibrate.Text = "Calibration aktive...";
-            if (!SendTimTabCalibration(Globals.SelectedDeviceAddress, 0)) { textBoxCalibrate.Text = ""; buttonCalibrate.Enabled = true; return; }
+            if (!SendTrimTabCalibration(Globals.SelectedDeviceAddress, 0)) { textBoxCalibrate.Text = ""; buttonCalibrate.Enabled = true; return; }
 
             buttonCalibrate.Enabled = false;
             timerCalibrationTimeout.Enabled = true;
             timerCalibrationTimeout.Start();
         }
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void timerTrimdataCheck_Tick(object sender, EventArgs e)
         {
             Globals.TrimTabData = false;
             textBoxTrimTabLeft.Text = "";
@@ -598,7 +598,7 @@ namespace EngineInterfaceConfigNet
 
         private void buttonReset_Click(object sender, EventArgs e)
         {
-            SendTimTabCalibration(Globals.SelectedDeviceAddress, 1);
+            SendTrimTabCalibration(Globals.SelectedDeviceAddress, 1);
         }
 
         protected override void Dispose(bool disposing)
@@ -630,7 +630,7 @@ namespace EngineInterfaceConfigNet
             this.timerTrimdataCheck = new System.Windows.Forms.Timer(this.components);
             this.timerCalibrationTimeout = new System.Windows.Forms.Timer(this.components);
             this.buttonReset = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelCopyright = new System.Windows.Forms.Label();
             this.PortGroupBox.SuspendLayout();
             this.groupBoxDeviceAdress.SuspendLayout();
             this.SuspendLayout();
@@ -767,7 +767,7 @@ namespace EngineInterfaceConfigNet
             // 
             this.timerTrimdataCheck.Enabled = true;
             this.timerTrimdataCheck.Interval = 1000;
-            this.timerTrimdataCheck.Tick += new System.EventHandler(this.timer1_Tick);
+            this.timerTrimdataCheck.Tick += new System.EventHandler(this.timerTrimdataCheck_Tick);
             // 
             // timerCalibrationTimeout
             // 
@@ -785,21 +785,21 @@ namespace EngineInterfaceConfigNet
             this.buttonReset.UseVisualStyleBackColor = true;
             this.buttonReset.Click += new System.EventHandler(this.buttonReset_Click);
             // 
-            // label1
+            // labelCopyright
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(12, 124);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(103, 13);
-            this.label1.TabIndex = 15;
-            this.label1.Text = "(C) 2013 Jan Novak";
+            this.labelCopyright.AutoSize = true;
+            this.labelCopyright.Location = new System.Drawing.Point(12, 124);
+            this.labelCopyright.Name = "labelCopyright";
+            this.labelCopyright.Size = new System.Drawing.Size(103, 13);
+            this.labelCopyright.TabIndex = 15;
+            this.labelCopyright.Text = "(C) 2013 Jan Novak";
             // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(478, 397);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelCopyright);
             this.Controls.Add(this.buttonReset);
             this.Controls.Add(this.textBoxCalibrate);
             this.Controls.Add(this.textBoxInstruction);
