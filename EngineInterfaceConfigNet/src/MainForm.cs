@@ -162,9 +162,9 @@ namespace EngineInterfaceConfigNet
             {
             }
             RxCallback = new Callback(N2kRxCallbackHandler);
-            NMEA2K.SetRxCallback(ActiHandle, RxCallback, new IntPtr(0));
+            NMEA2K.SetRxCallback(ActiHandle, RxCallback, IntPtr.Zero);
             ResponseReceivedDelegate = new Decode.Callback(ResponseReceived);
-            Decode.SetCallback(ActiHandle, ResponseReceivedDelegate, new IntPtr(0));
+            Decode.SetCallback(ActiHandle, ResponseReceivedDelegate, IntPtr.Zero);
         }
         // This function will disconnect to the port
         private void Disconnect()
@@ -175,7 +175,7 @@ namespace EngineInterfaceConfigNet
                 if (Error != ARLErrorCodes_t.ES_NoError)
                 {
                 }
-                NMEA2K.SetRxCallback(ActiHandle, null, new IntPtr(0));
+                NMEA2K.SetRxCallback(ActiHandle, null, IntPtr.Zero);
                 buttonCalibrate.Enabled = false;
                 buttonReset.Enabled = false;
 
@@ -421,7 +421,7 @@ namespace EngineInterfaceConfigNet
         {
             N2KMsg_s RequestMessage = new N2KMsg_s();
             
-            RequestMessage.PGN = 59904;  //       PGN requested
+            RequestMessage.PGN = CAN_ISOREQ_PGN;  //       PGN requested
             RequestMessage.Timestamp = (0); //    // no timer here! set to 0
             RequestMessage.Src = 255;  // // source address of the PC interface
             RequestMessage.Dest = (255); //	// requested device address -> 255 means global request = all participants
@@ -450,7 +450,7 @@ namespace EngineInterfaceConfigNet
             N2KMsg_s RequestMessage = new N2KMsg_s();
 
 
-            RequestMessage.PGN = 126208;  //       PGN requested
+            RequestMessage.PGN = CAN_GROUPFUNCTION_PGN;  //       PGN requested
             RequestMessage.Timestamp = (0); //    // no timer here! set to 0
             RequestMessage.Src = 255;  // // source address of the PC interface
             RequestMessage.Dest = (Globals.SelectedDeviceAddress); //	// requested device address
@@ -481,7 +481,7 @@ namespace EngineInterfaceConfigNet
             N2KMsg_s RequestMessage = new N2KMsg_s();
 
 
-            RequestMessage.PGN = 65289;  //       PGN requested
+            RequestMessage.PGN = CAN_ALMENEX_TRIMTAB_CALIBRATION_PGN;  //       PGN requested
             RequestMessage.Timestamp = (0); //    // no timer here! set to 0
             RequestMessage.Src = 255;  // // source address of the PC interface
             RequestMessage.Dest = (255); //	// requested device, 255 global request
@@ -851,7 +851,7 @@ namespace EngineInterfaceConfigNet
             public uint SRC;
             public N2kMsgInfo(N2KMsg_s Msg)
             {
-                if (Msg.PGN == 60928)
+                if (Msg.PGN == CAN_ADDCLAIM_PGN)
                 {
                     text = String.Format("{0}\t{1}\t{2}\t{3:000}\t{4:00:00:00:00}\t", Msg.PGN, Msg.Src, Msg.Dest, Msg.Size, Msg.Timestamp);
 
@@ -863,7 +863,7 @@ namespace EngineInterfaceConfigNet
                 PGN = Msg.PGN;
                 SRC = Msg.Src;
 
-                if (Msg.PGN == 60928)
+                if (Msg.PGN == CAN_ADDCLAIM_PGN)
 
                     text = text + "   -> Iso Addr Claim";
             }
