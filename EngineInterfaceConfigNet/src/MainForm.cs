@@ -149,8 +149,6 @@ namespace EngineInterfaceConfigNet
 
         public void InitializeSerialPort()
         {
-            string[] BaudRateText = { "115200" };
-
             UpdatePortList();
             if (PortName.Items.Count > 0) PortName.SelectedIndex = 0;
         }
@@ -199,7 +197,7 @@ namespace EngineInterfaceConfigNet
                         Connect(Port, BaudRate);
 
                         Connected = true;
-                        buttonSelectDevice.Enabled = true; ;
+                        buttonSelectDevice.Enabled = true;
                         ConnectButton.Text = "Disconnect";
                         PortName.Enabled = false;
                         Thread.Sleep(1000);
@@ -228,7 +226,7 @@ namespace EngineInterfaceConfigNet
 
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MessageBox.Show("Oops something went wrong :-)");
             }
@@ -244,18 +242,12 @@ namespace EngineInterfaceConfigNet
             {
                 string ListText = "";
 
-                byte[] tempbytes;
                 UInt32 ManufacturerNameCode;
                 UInt32 rhs;
                 string ManufacturerName;
 
 
-                tempbytes = new byte[4];
-                for (int i = 0; i < 4; i++)
-                {
-                    tempbytes[i] = Msg.Data[i];
-                }
-                ManufacturerNameCode = System.BitConverter.ToUInt32(tempbytes, 0);
+                ManufacturerNameCode = System.BitConverter.ToUInt32(Msg.Data, 0);
                 rhs = ManufacturerNameCode >> 21;
                 ManufacturerName = ManufacturerText(Convert.ToInt32(rhs));
 
@@ -267,7 +259,7 @@ namespace EngineInterfaceConfigNet
                 else
                 {
                     if (Msg.Src < 100)
-                        ListText = "0" + Msg.Src + ": " + ManufacturerName + DeviceClassFunctionName((Msg.Data[6] >> 1), Msg.Data[5]); ;
+                        ListText = "0" + Msg.Src + ": " + ManufacturerName + DeviceClassFunctionName((Msg.Data[6] >> 1), Msg.Data[5]);
                     if (Msg.Src >= 100)
                         ListText = Msg.Src + ": " + ManufacturerName + DeviceClassFunctionName((Msg.Data[6] >> 1), Msg.Data[5]);
                 }
@@ -421,12 +413,12 @@ namespace EngineInterfaceConfigNet
         {
             N2KMsg_s RequestMessage = new N2KMsg_s();
             
-            RequestMessage.PGN = CAN_ISOREQ_PGN;  //       PGN requested
-            RequestMessage.Timestamp = (0); //    // no timer here! set to 0
-            RequestMessage.Src = 255;  // // source address of the PC interface
-            RequestMessage.Dest = (255); //	// requested device address -> 255 means global request = all participants
-            RequestMessage.Size = 3;  //	// this is not the CAN message size -> set it always to 3
-            RequestMessage.Priority = 7; //  // leave it at 7
+            RequestMessage.PGN = CAN_ISOREQ_PGN; // PGN requested
+            RequestMessage.Timestamp = 0; // no timer here! set to 0
+            RequestMessage.Src = 255; // source address of the PC interface
+            RequestMessage.Dest = 255; // requested device address -> 255 means global request = all participants
+            RequestMessage.Size = 3; // this is not the CAN message size -> set it always to 3
+            RequestMessage.Priority = 7; // leave it at 7
             //assign data bytes
             RequestMessage.Data = new byte [223];         
             RequestMessage.Data[0] = 0;  // LSB
@@ -450,12 +442,12 @@ namespace EngineInterfaceConfigNet
             N2KMsg_s RequestMessage = new N2KMsg_s();
 
 
-            RequestMessage.PGN = CAN_GROUPFUNCTION_PGN;  //       PGN requested
-            RequestMessage.Timestamp = (0); //    // no timer here! set to 0
-            RequestMessage.Src = 255;  // // source address of the PC interface
-            RequestMessage.Dest = (Globals.SelectedDeviceAddress); //	// requested device address
-            RequestMessage.Size = 8;  //	// this is not the CAN message size 
-            RequestMessage.Priority = 7; //  // leave it at 7
+            RequestMessage.PGN = CAN_GROUPFUNCTION_PGN; // PGN requested
+            RequestMessage.Timestamp = 0; // no timer here! set to 0
+            RequestMessage.Src = 255; // source address of the PC interface
+            RequestMessage.Dest = Globals.SelectedDeviceAddress; // requested device address
+            RequestMessage.Size = 8; // this is not the CAN message size
+            RequestMessage.Priority = 7; // leave it at 7
             //assign data bytes
             RequestMessage.Data = new byte[223];
             RequestMessage.Data[0] = 3;  // LSB Function Code
@@ -481,11 +473,11 @@ namespace EngineInterfaceConfigNet
             N2KMsg_s RequestMessage = new N2KMsg_s();
 
 
-            RequestMessage.PGN = CAN_ALMENEX_TRIMTAB_CALIBRATION_PGN;  //       PGN requested
-            RequestMessage.Timestamp = (0); //    // no timer here! set to 0
-            RequestMessage.Src = 255;  // // source address of the PC interface
-            RequestMessage.Dest = (255); //	// requested device, 255 global request
-            RequestMessage.Size = 8;  //	// this is not the CAN message size 
+            RequestMessage.PGN = CAN_ALMENEX_TRIMTAB_CALIBRATION_PGN; // PGN requested
+            RequestMessage.Timestamp = 0; // no timer here! set to 0
+            RequestMessage.Src = 255; // source address of the PC interface
+            RequestMessage.Dest = 255; // requested device, 255 global request
+            RequestMessage.Size = 8; // this is not the CAN message size
             RequestMessage.Priority = 6;
             //assign data bytes
             RequestMessage.Data = new byte[223];
@@ -531,7 +523,7 @@ namespace EngineInterfaceConfigNet
                 buttonCalibrate.Enabled = true;
                 buttonReset.Enabled = true;
 
-                Globals.Modultype = await ReadByteTask(Convert.ToByte(1));
+                Globals.Modultype = await ReadByteTask(1);
 
 
                 
@@ -546,7 +538,7 @@ namespace EngineInterfaceConfigNet
         }
         private async Task<byte> ReadByteTask(byte Address)
         {
-            if (!SendGroupFunctionReadEeprom(Convert.ToByte(Address))) return 255;
+            if (!SendGroupFunctionReadEeprom(Address)) return 255;
 
             // 2 sek. warten bis Antwort verfügbar ist
             for (int i = 0; i < 200; i++)
@@ -559,9 +551,7 @@ namespace EngineInterfaceConfigNet
       
             Globals.MessageAvailable = false;
 
-            byte EEp = Globals.EEpromValue;
-
-            return EEp;
+            return Globals.EEpromValue;
 
         }
 
@@ -900,12 +890,9 @@ namespace EngineInterfaceConfigNet
                 }
                 else if (field.FieldType == typeof(sExcelDate))
                 {
-                    sExcelDate date = (sExcelDate)field.GetValue(structure);
                 }
                 else if (field.FieldType == typeof(sExcelTime))
                 {
-                    sExcelTime time = (sExcelTime)field.GetValue(structure);
-
                 }
                 else if (field.FieldType.IsArray)
                 {
